@@ -116,11 +116,11 @@ public class Commands
 	static void Press (string method, object[] args)
 	{
 		string button;
-		if (Buttons.TryGetValue (method, out button) && (GameObject.Find (button) == null || !GameObject.Find (button).GetComponent<tk2dButton> ().enabled)) {
+		if (Buttons.TryGetValue (method, out button) && !PlayerLoop.Active<tk2dButton> ().Any (b => b.enabled && b.gameObject.name == button)) {
 			Console.WriteLine (button + " takes no press now");
 			return;
 		}
-		foreach (var b in PlayerLoop.scene.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<MonoBehaviour> ()).ToList ()) {
+		foreach (var b in PlayerLoop.Active<MonoBehaviour> ()) {
 			if (b.enabled && PlayerLoop.Call (b, method, args)) {
 				PlayerLoop.Frame ();
 				return;

@@ -252,7 +252,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public static Camera main {
-			get { return PlayerLoop.scene.Where (o => o.activeInHierarchy).Select (o => o.GetComponent<Camera> ()).FirstOrDefault (c => c != null); }
+			get { return PlayerLoop.Active<Camera> ().FirstOrDefault (); }
 		}
 
 		public Vector3 ScreenToWorldPoint (Vector3 position)
@@ -287,7 +287,7 @@ namespace UnityEngine
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit ();
-			foreach (var box in PlayerLoop.scene.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<BoxCollider> ())) {
+			foreach (var box in PlayerLoop.Active<BoxCollider> ()) {
 				var centre = box.transform.position;
 				var depth = centre.z - box.size.z / 2 - ray.origin.z;
 				if (box.enabled && depth < distance && Math.Abs (ray.origin.x - centre.x) <= box.size.x / 2 && Math.Abs (ray.origin.y - centre.y) <= box.size.y / 2) {
@@ -516,10 +516,18 @@ namespace UnityEngine
 			return original;
 		}
 
+		/// <summary>
+		/// The components of that type on the active objects in the scene.
+		/// </summary>
+		public static List<T> Active<T> () where T : Component
+		{
+			return scene.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<T> ()).ToList ();
+		}
+
 		public static void Frame ()
 		{
 			time += Time.deltaTime;
-			var live = scene.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<MonoBehaviour> ()).ToList ();
+			var live = Active<MonoBehaviour> ();
 			var fresh = live.Where (b => !b.started && b.enabled).ToList ();
 			foreach (var b in fresh)
 				Call (b, "Awake");
