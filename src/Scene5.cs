@@ -171,8 +171,8 @@ public class Scene5 : MonoBehaviour
 	
 
 		/// <summary>
-		/// Disabling the Bg collider means taps on the background no longer hit it, so the raycast
-		/// in Update places nothing while paused.
+		/// The Bg collider is off while paused, and Update places nothing then, whatever collider
+		/// a tap hits.
 		/// </summary>
 		private void Paused_Fun ()
 		{
@@ -256,7 +256,7 @@ public class Scene5 : MonoBehaviour
 					
 				}
 		
-				if (Input.GetMouseButtonDown (0)) {
+				if (Input.GetMouseButtonDown (0) && GameObject.Find ("Bg").GetComponent<BoxCollider> ().enabled) {
 						
 						Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			

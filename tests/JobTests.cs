@@ -200,11 +200,12 @@ public class JobTests
 	public void PausingBlocksTapsAndThePauseButtonUntilResumed ()
 	{
 		Run ("load 5", "press Select_Item 1", "press Select_Candy 1", "press Paused_Fun", "wait 1", "tap 300 500");
-		Assert.Equal (0, Toppings ());
+		TapOnShip ();
+		Assert.Equal (0, Toppings () + At ("Ship2").childCount);
 		Assert.Equal (new[] { false, false, false, false }, Panels ());
 		Assert.Equal (1, At ("P_Bg").localScale.x, 3);
 		Assert.Contains ("Paused_Menu takes no press", Run ("press Paused_Fun"));
-		Run ("press Resume_Fun", "wait 1", "tap 300 500", "press Paused_Fun");
+		Run ("press Resume_Fun", "wait 1", "tap 300 300", "press Paused_Fun");
 		Assert.Equal (1, Toppings ());
 		Assert.False (GameObject.Find ("Paused_Menu").GetComponent<tk2dButton> ().enabled);
 	}
