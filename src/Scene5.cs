@@ -337,9 +337,9 @@ public class Scene5 : MonoBehaviour
 				
 																		Count ++;	
 				
-																		GameObject Eat_Cake = (GameObject)Instantiate (Sprinkel [GameManager.Instance.Sprinkel - 1], Position, Quaternion.identity);
+																		GameObject Eat_Sprinkle = (GameObject)Instantiate (Sprinkel [GameManager.Instance.Sprinkel - 1], Position, Quaternion.identity);
 						
-																		Eat_Cake.transform.parent = GameObject.Find ("Parent_New").transform;
+																		Eat_Sprinkle.transform.parent = GameObject.Find ("Parent_New").transform;
 						
 																		GameObject.Find ("Particle5").particleSystem.Play ();
 						
@@ -348,11 +348,11 @@ public class Scene5 : MonoBehaviour
 																		GameObject.Find ("Click_Sound2").audio.Play();
 																		
 																		if (hit.transform.tag == "Ship") {
-																	Eat_Cake.transform.parent = GameObject.Find ("Ship2").transform;
+																	Eat_Sprinkle.transform.parent = GameObject.Find ("Ship2").transform;
 								
-																				Eat_Cake.renderer.sortingOrder = 3;
+																				Eat_Sprinkle.renderer.sortingOrder = 3;
 								
-																				Destroy (Eat_Cake.GetComponent<Drag> ());
+																				Destroy (Eat_Sprinkle.GetComponent<Drag> ());
 							
 																		}
 					
@@ -375,9 +375,9 @@ public class Scene5 : MonoBehaviour
 				
 																		Count ++;
 				
-																		GameObject Eat_Cake = (GameObject)Instantiate (Letters [GameManager.Instance.Letter - 1], Position, Quaternion.identity);
+																		GameObject Eat_Letter = (GameObject)Instantiate (Letters [GameManager.Instance.Letter - 1], Position, Quaternion.identity);
 						
-																		Eat_Cake.transform.parent = GameObject.Find ("Parent_New").transform;
+																		Eat_Letter.transform.parent = GameObject.Find ("Parent_New").transform;
 						
 																		GameObject.Find ("Particle6").particleSystem.Play ();
 						
@@ -386,11 +386,11 @@ public class Scene5 : MonoBehaviour
 																		GameObject.Find ("Click_Sound2").audio.Play();
 																		if (hit.transform.tag == "Ship") {
 										
-																				Eat_Cake.transform.parent = GameObject.Find ("Ship2").transform;
+																				Eat_Letter.transform.parent = GameObject.Find ("Ship2").transform;
 								
-																				Eat_Cake.renderer.sortingOrder = 3;
+																				Eat_Letter.renderer.sortingOrder = 3;
 								
-																				Destroy (Eat_Cake.GetComponent<Drag> ());
+																				Destroy (Eat_Letter.GetComponent<Drag> ());
 							
 																		}
 					
