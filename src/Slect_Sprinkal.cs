@@ -5,9 +5,9 @@ public class Slect_Sprinkal : MonoBehaviour
 	/// <summary>
 	/// Arms sprinkles and disarms the other three, so only one kind places per tap.
 	/// </summary>
-	public void Select_Sprinkel (int sprincle)
+	public void Select_Sprinkel (int sprinkle)
 	{
-			GameManager.Instance.Sprinkel = sprincle;
+			GameManager.Instance.Sprinkel = sprinkle;
 		
 				GameManager.Instance.Inst_sprinkel = false;
 			
