@@ -13,12 +13,6 @@ public class Drag : MonoBehaviour
 	private Vector3 screenPoint;
 	private Vector3 offset;
 	
-	public Drag ()
-	{
-		
-		
-	}
-	
 	
 	/// <summary>
 	/// The offset keeps the grab point under the finger, so the object does not jump to the cursor.
